@@ -1,0 +1,17 @@
+using UnityEngine;
+
+public class ActivateParticle : MonoBehaviour
+{
+	void Start()
+	{
+
+	}
+
+	/// <summary>
+	/// Public so it can be called from elsewhere to show this object.
+	/// </summary>
+	public void Activate()
+	{
+		base.gameObject.SetActive(true);
+	}
+}
