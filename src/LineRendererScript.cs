@@ -1,4 +1,5 @@
 using UnityEngine;
+using System.Collections;
 using UnityEngine.UI;
 
 public class LineRendererScript : MonoBehaviour
@@ -40,5 +41,12 @@ public class LineRendererScript : MonoBehaviour
 	public void ResetPosition()
 	{
 		StartCoroutine("CoResetPosition");
+	}
+
+	IEnumerator CoResetPosition()
+	{
+		// Puts the moving end back at the ball's start.
+		transform.GetComponent<LineRenderer>().SetPosition(1, endPosition);
+		yield return null;
 	}
 }
