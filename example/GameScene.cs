@@ -97,7 +97,7 @@ public class GameScene {
 			Add("Aim", g);
 			CircleCollider2D zone = g.AddComponent<CircleCollider2D>();
 			zone.radius = 1.27f;
-			zone.center = new Vector2(0, -0.91f);
+			zone.offset = new Vector2(0, -0.91f);
 			g.AddComponent<Rigidbody2D>();
 			g.AddComponent<SpriteRenderer>().sprite = new Sprite { name = "Player" };
 			BallScript gun = g.AddComponent<BallScript>();

@@ -64,6 +64,8 @@ public class BallScript : MonoBehaviour {
 
 	bool stickyDone;
 
+	bool isStuck;
+
 	bool canDie = true;
 	
 	bool canShoot = true;
@@ -100,10 +102,10 @@ public class BallScript : MonoBehaviour {
 
 		// Puts the miss effect and its children on the Game sorting layer so it draws with the
 		// play area.
-		wrongParticle.renderer.sortingLayerName = "Game";
+		wrongParticle.GetComponent<Renderer>().sortingLayerName = "Game";
 
 		foreach(Transform child in wrongParticle.transform) {
-			child.renderer.sortingLayerName = "Game";
+			child.GetComponent<Renderer>().sortingLayerName = "Game";
 		}
 
 
@@ -181,12 +183,12 @@ public class BallScript : MonoBehaviour {
 				}
 				// Launch speed is maxSpeed scaled by 20, so the default 0.7 gives 14 units per
 				// second straight up; speed and minSpeed are not used here.
-				rigidbody2D.velocity = Vector2.up * maxSpeed * 20;
+				GetComponent<Rigidbody2D>().velocity = Vector2.up * maxSpeed * 20;
 				// While in flight the collider is a small circle centred on the ball;
 				// ResetPosition swaps it back to the larger, downward-offset idle circle, so both
 				// places must change together.
 				transform.GetComponent<CircleCollider2D>().radius = 0.33f;
-				transform.GetComponent<CircleCollider2D>().center = new Vector2(0,0);
+				transform.GetComponent<CircleCollider2D>().offset = new Vector2(0,0);
 				if (PlayerPrefs.GetInt("SoundOff") == 0) {
 					NGUITools.PlaySound(shootSound);
 				}
@@ -287,10 +289,10 @@ public class BallScript : MonoBehaviour {
 
 		}
 		transform.GetChild(0).gameObject.SetActive(false);
-		rigidbody2D.velocity = Vector3.zero;
+		GetComponent<Rigidbody2D>().velocity = Vector3.zero;
 		transform.localPosition = initialPosition;
 		transform.GetComponent<CircleCollider2D>().radius = 1.27f;
-		transform.GetComponent<CircleCollider2D>().center = new Vector2(0,-0.91f);
+		transform.GetComponent<CircleCollider2D>().offset = new Vector2(0,-0.91f);
 		
 		// The gun is only taken out of play when ammo is spent, frenzy is off and no sticky bomb
 		// is pending; a pending bomb keeps it alive until StickyBomb finishes.
@@ -303,6 +305,7 @@ public class BallScript : MonoBehaviour {
 		}
 		transform.GetChild(0).gameObject.SetActive(true);
 		isShooting = false;
+		isStuck = false;
 		canDie = true;
 	}
 
@@ -409,7 +412,7 @@ public class BallScript : MonoBehaviour {
 					// stops and returns.
 					if (!ninja) {
 						transform.GetChild(0).gameObject.SetActive(false);
-						rigidbody2D.velocity = Vector3.zero;
+						GetComponent<Rigidbody2D>().velocity = Vector3.zero;
 						ResetPosition();
 					}
 				} else {
@@ -430,7 +433,7 @@ public class BallScript : MonoBehaviour {
 					canSpeed = false;
 					if (!ninja) {
 						transform.GetChild(0).gameObject.SetActive(false);
-						rigidbody2D.velocity = Vector3.zero;
+						GetComponent<Rigidbody2D>().velocity = Vector3.zero;
 						ResetPosition();
 					}
 					coll.GetComponent<TargetScript>().Unshield();
@@ -440,7 +443,7 @@ public class BallScript : MonoBehaviour {
 				gameEngine.GetComponent<GameEngine>().ResetStreak();
 				if (coll.transform.name == "Spikes_3") {
 					if (coll.gameObject.GetComponent<SpikeScript>() == null) {
-						SpikeScript spike = coll.gameObject.AddComponent("SpikeScript") as SpikeScript;
+						SpikeScript spike = coll.gameObject.AddComponent<SpikeScript>();
 						spike.brokenSpike1 = brokenSpike1;
 						spike.brokenSpike2 = brokenSpike2;
 						spike.initialSprite = unBrokenSpike;
@@ -448,7 +451,7 @@ public class BallScript : MonoBehaviour {
 					coll.GetComponent<SpikeScript>().RemoveHealth(1);
 				}
 				transform.GetChild(0).gameObject.SetActive(false);
-				rigidbody2D.velocity = Vector3.zero;
+				GetComponent<Rigidbody2D>().velocity = Vector3.zero;
 				wrongParticle.transform.position = transform.position;
 				wrongParticle.gameObject.SetActive(true);
 				wrongParticle.GetComponent<ParticleSystem>().Play();
@@ -459,13 +462,13 @@ public class BallScript : MonoBehaviour {
 
 			} else if (coll.tag == "Freeze") {
 				transform.GetChild(0).gameObject.SetActive(false);
-				rigidbody2D.velocity = Vector3.zero;
+				GetComponent<Rigidbody2D>().velocity = Vector3.zero;
 				gameEngine.GetComponent<GameEngine>().Freeze();
 				coll.gameObject.SetActive(false);
 				ResetPosition();
 			} else if (coll.tag == "Explosive") {
 				transform.GetChild(0).gameObject.SetActive(false);
-				rigidbody2D.velocity = Vector3.zero;
+				GetComponent<Rigidbody2D>().velocity = Vector3.zero;
 				gameEngine.GetComponent<GameEngine>().ActivateExplosives();
 				coll.gameObject.SetActive(false);
 				ResetPosition();
@@ -474,7 +477,7 @@ public class BallScript : MonoBehaviour {
 				rightParticle.gameObject.SetActive(true);
 				rightParticle.GetComponent<ParticleSystem>().Play();
 				transform.GetChild(0).gameObject.SetActive(false);
-				rigidbody2D.velocity = Vector3.zero;
+				GetComponent<Rigidbody2D>().velocity = Vector3.zero;
 				coll.gameObject.SetActive(false);
 				if (PlayerPrefs.GetInt("SoundOff") != 1) {
 					NGUITools.PlaySound(extraBulletSound);
@@ -492,14 +495,14 @@ public class BallScript : MonoBehaviour {
 				ammoParticle2.SetActive(true);
 				ammoParticle2.GetComponent<ParticleSystem>().Play();
 				transform.GetChild(0).gameObject.SetActive(false);
-				rigidbody2D.velocity = Vector3.zero;
+				GetComponent<Rigidbody2D>().velocity = Vector3.zero;
 				coll.gameObject.SetActive(false);
 				AddAmmo(3);
 				ResetPosition();
 			
 			} else if (coll.tag == "Ninja") {
 				transform.GetChild(0).gameObject.SetActive(false);
-				rigidbody2D.velocity = Vector3.zero;
+				GetComponent<Rigidbody2D>().velocity = Vector3.zero;
 				gameEngine.GetComponent<GameEngine>().ActivateNinja();
 				coll.gameObject.SetActive(false);
 				ResetPosition();
@@ -510,7 +513,7 @@ public class BallScript : MonoBehaviour {
 						NGUITools.PlaySound(stickyPickupSound);
 					}
 					transform.GetChild(0).gameObject.SetActive(false);
-					rigidbody2D.velocity = Vector3.zero;
+					GetComponent<Rigidbody2D>().velocity = Vector3.zero;
 					coll.gameObject.SetActive(false);
 					stickyStartParticle.transform.position = coll.gameObject.transform.position;
 					stickyStartParticle.SetActive(true);
@@ -527,13 +530,13 @@ public class BallScript : MonoBehaviour {
 				
 			} else if (coll.tag == "Triple") {
 				transform.GetChild(0).gameObject.SetActive(false);
-				rigidbody2D.velocity = Vector3.zero;
+				GetComponent<Rigidbody2D>().velocity = Vector3.zero;
 				gameEngine.GetComponent<GameEngine>().ActivateTriple();
 				coll.gameObject.SetActive(false);
 				ResetPosition();
 			} else if (coll.tag == "Gift") {
 				transform.GetChild(0).gameObject.SetActive(false);
-				rigidbody2D.velocity = Vector3.zero;
+				GetComponent<Rigidbody2D>().velocity = Vector3.zero;
 				coll.gameObject.SetActive(false);
 				ChooseGift();
 				ResetPosition();
@@ -571,7 +574,7 @@ public class BallScript : MonoBehaviour {
 							GameEngine.instance.mother_death_particle.transform.position = hits[i].gameObject.transform.position;
 							GameEngine.instance.mother_death_particle.SetActive(true);
 							hits[i].gameObject.GetComponent<TargetScript>().DeactivateMother();
-							hits[i].collider2D.enabled = false;
+							hits[i].GetComponent<Collider2D>().enabled = false;
 						} else {
 							hits[i].transform.localPosition = hits[i].GetComponent<TargetScript>().initialPosition;
 							hits[i].GetComponent<TargetScript>().ResetWaypoint();
@@ -608,7 +611,7 @@ public class BallScript : MonoBehaviour {
 				}
 
 				transform.GetChild(0).gameObject.SetActive(false);
-				rigidbody2D.velocity = Vector3.zero;
+				GetComponent<Rigidbody2D>().velocity = Vector3.zero;
 				ResetPosition();
 
 			} else if (coll.tag == "Bullet") {
@@ -619,7 +622,7 @@ public class BallScript : MonoBehaviour {
 				ammoParticle2.SetActive(true);
 				ammoParticle2.GetComponent<ParticleSystem>().Play();
 				transform.GetChild(0).gameObject.SetActive(false);
-				rigidbody2D.velocity = Vector3.zero;
+				GetComponent<Rigidbody2D>().velocity = Vector3.zero;
 				coll.gameObject.SetActive(false);
 				AddAmmo(3);
 				ResetPosition();
@@ -681,7 +684,7 @@ public class BallScript : MonoBehaviour {
 							GameEngine.instance.mother_death_particle.transform.position = hits[i].gameObject.transform.position;
 							GameEngine.instance.mother_death_particle.SetActive(true);
 							hits[i].gameObject.GetComponent<TargetScript>().DeactivateMother();
-							hits[i].collider2D.enabled = false;
+							hits[i].GetComponent<Collider2D>().enabled = false;
 						} else {
 							hits[i].gameObject.SetActive(false);
 						}
@@ -700,7 +703,7 @@ public class BallScript : MonoBehaviour {
 				// direct trigger hit only 1.
 				if (hits[i].transform.name == "Spikes_3") {
 					if (hits[i].gameObject.GetComponent<SpikeScript>() == null) {
-						SpikeScript spike = hits[i].gameObject.AddComponent("SpikeScript") as SpikeScript;
+						SpikeScript spike = hits[i].gameObject.AddComponent<SpikeScript>();
 						spike.brokenSpike1 = brokenSpike1;
 						spike.brokenSpike2 = brokenSpike2;
 						spike.initialSprite = unBrokenSpike;
@@ -756,8 +759,9 @@ public class BallScript : MonoBehaviour {
 				}
 			}
 			ResetPosition();
-		} else {
-			rigidbody2D.velocity = Vector3.zero;
+		} else if (!isStuck) {
+			isStuck = true;
+			GetComponent<Rigidbody2D>().velocity = Vector3.zero;
 			transform.parent = coll.transform.parent;
 			StartCoroutine("StickyBomb");
 		}
@@ -830,7 +834,7 @@ public class BallScript : MonoBehaviour {
 					GameEngine.instance.mother_death_particle.transform.position = hitList[i].gameObject.transform.position;
 					GameEngine.instance.mother_death_particle.SetActive(true);
 					hitList[i].gameObject.GetComponent<TargetScript>().DeactivateMother();
-					hitList[i].collider2D.enabled = false;
+					hitList[i].GetComponent<Collider2D>().enabled = false;
 				} else {
 					hitList[i].gameObject.SetActive(false);
 				}
@@ -840,7 +844,7 @@ public class BallScript : MonoBehaviour {
 			}
 			if (hitList[i].transform.name == "Spikes_3") {
 				if (hitList[i].gameObject.GetComponent<SpikeScript>() == null) {
-					SpikeScript spikes = hitList[i].gameObject.AddComponent("SpikeScript") as SpikeScript;
+					SpikeScript spikes = hitList[i].gameObject.AddComponent<SpikeScript>();
 					spikes.brokenSpike1 = brokenSpike1;
 					spikes.brokenSpike2 = brokenSpike2;
 					spikes.initialSprite = unBrokenSpike;

@@ -153,7 +153,7 @@ public class GameEngine : MonoBehaviour {
 			TargetScript target = child.GetComponent<TargetScript>();
 			if (target) {
 				child.gameObject.SetActive(true);
-				child.collider2D.enabled = true;
+				child.GetComponent<Collider2D>().enabled = true;
 				child.GetComponent<SpriteRenderer>().enabled = true;
 				if (target.path != null) {
 					target.path.gameObject.SetActive(true);

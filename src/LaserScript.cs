@@ -18,7 +18,7 @@ public class LaserScript : MonoBehaviour
 
 	void Update()
 	{
-		if (MainMenuScript.instance.frenzy && MainMenuScript.instance.mayhem && MainMenuScript.instance.freeze)
+		if (MainMenuScript.instance.frenzy || MainMenuScript.instance.mayhem || MainMenuScript.instance.freeze)
 		{
 			laser.SetActive(false);
 		}

@@ -4,11 +4,11 @@ using System.Collections;
 public class PlayMovie : MonoBehaviour {
 	void Start () 
 	{
-		StartCoroutine ("PlayTheMovie");
 		// Muting removes the main camera's listener, so the movie plays silent.
 		if(PlayerPrefs.GetInt("SoundOff") == 1 || PlayerPrefs.GetInt("MusicOff") == 1){
 			Camera.main.GetComponent<AudioListener>().enabled = false;
 		}
+		StartCoroutine ("PlayTheMovie");
 	}
 
 	IEnumerator PlayTheMovie()

@@ -12,8 +12,8 @@ public class QuitScript : MonoBehaviour {
 	
 	// Update is called once per frame
 	void Update () {
-		// GetKey fires every frame while held, so Pause can run repeatedly.
-		if(Input.GetKey(KeyCode.Escape)){
+		// GetKeyDown fires once per press, so holding the key pauses only once.
+		if(Input.GetKeyDown(KeyCode.Escape)){
 			if(inGameUI.activeSelf){
 				MainMenuScript.instance.Pause();
 			}

@@ -16,11 +16,11 @@ public class SemiCircleScript : MonoBehaviour {
 	/// passed through while something is inside.
 	/// </summary>
 	void OnTriggerEnter2D() {
-		transform.parent.collider2D.enabled = false;
+		transform.parent.GetComponent<Collider2D>().enabled = false;
 	}
 
 	void OnTriggerExit2D() {
 		// Leaving the zone turns the parent's collider back on.
-		transform.parent.collider2D.enabled = true;
+		transform.parent.GetComponent<Collider2D>().enabled = true;
 	}
 }

@@ -6,19 +6,19 @@ public class SortParticle : MonoBehaviour {
 	public int sortingOrder;
 	// Use this for initialization
 	void Start () {
-		transform.renderer.sortingLayerName = sortingLayerName;
-		transform.renderer.sortingOrder = sortingOrder;
+		transform.GetComponent<Renderer>().sortingLayerName = sortingLayerName;
+		transform.GetComponent<Renderer>().sortingOrder = sortingOrder;
 		// Only direct children are covered; deeper descendants keep their own layer and order.
 		foreach (Transform child in transform) {
-			child.transform.renderer.sortingLayerName=sortingLayerName;
-			child.transform.renderer.sortingOrder=sortingOrder;
+			child.transform.GetComponent<Renderer>().sortingLayerName=sortingLayerName;
+			child.transform.GetComponent<Renderer>().sortingOrder=sortingOrder;
 		}
 
 		// This is applied only when a LineRenderer sits on this same object, so line effects draw
 		// in the chosen layer too.
 		if(transform.GetComponent<LineRenderer>()){
-			transform.GetComponent<LineRenderer>().renderer.sortingLayerName=sortingLayerName;
-			transform.GetComponent<LineRenderer>().renderer.sortingOrder=sortingOrder;
+			transform.GetComponent<LineRenderer>().GetComponent<Renderer>().sortingLayerName=sortingLayerName;
+			transform.GetComponent<LineRenderer>().GetComponent<Renderer>().sortingOrder=sortingOrder;
 		}
 	}
 	

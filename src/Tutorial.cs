@@ -80,6 +80,7 @@ public class Tutorial : MonoBehaviour {
 		tutorialList [4].transform.FindChild ("Gotit").gameObject.SetActive (false);
 		tutorialList [6].transform.FindChild ("Gotit").gameObject.SetActive (false);
 		buttonCounter = 0;
+		frenzyCounter = 0;
 		nextTutorialButtons.Clear ();
 		PlayTutorial ();
 	}
@@ -206,7 +207,7 @@ public class Tutorial : MonoBehaviour {
 
 	public void ShowFrenzy(){
 		// Calls 0 and 1 light indicators 1 then 2. Call 4 advances the tutorial. Calls 2, 3 and
-		// any after 4 hide both. The counter is never reset.
+		// any after 4 hide both. StartTutorial resets the counter.
 		if (frenzyCounter == 0) {
 			frenzyIndicator1.SetActive (true);
 		} else if (frenzyCounter == 1) {

@@ -66,6 +66,9 @@ public class PieceTests : SceneTests {
 		tutorial.FinishTutorial();
 		Assert.False(tutorial.tutorialInProgress || screens.Exists(s => s.activeSelf));
 		Assert.True(tutorial.score.activeSelf && tutorial.recharge.activeSelf);
+		tutorial.StartTutorial();
+		tutorial.ShowFrenzy();
+		Assert.True(tutorial.frenzyIndicator1.activeSelf);
 	}
 
 	[Fact]
@@ -273,8 +276,8 @@ public class PieceTests : SceneTests {
 			sort.sortingOrder = 7;
 		});
 		scene.Run(1 / 60f);
-		Assert.Equal("Game", sort.renderer.sortingLayerName);
-		Assert.Equal(7, sort.transform.GetChild(0).renderer.sortingOrder);
+		Assert.Equal("Game", sort.GetComponent<Renderer>().sortingLayerName);
+		Assert.Equal(7, sort.transform.GetChild(0).GetComponent<Renderer>().sortingOrder);
 	}
 
 	[Fact]
@@ -287,7 +290,12 @@ public class PieceTests : SceneTests {
 		Assert.Equal(0, Time.timeScale);
 		Assert.True(scene.menu.pauseMenu.activeSelf);
 		Assert.False(quit.quitUI.activeSelf);
+		Time.timeScale = 1;
+		scene.Run(1 / 60f);
+		Assert.Equal(1, Time.timeScale);
 		quit.inGameUI.SetActive(false);
+		Input.Release("Escape");
+		Input.Press("Escape");
 		scene.Run(1 / 60f);
 		Assert.True(quit.quitUI.activeSelf);
 		quit.QuitGame();

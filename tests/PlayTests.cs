@@ -229,7 +229,9 @@ public class PlayTests : SceneTests {
 		Assert.True(center.isShooting);
 		center.gameObject.SendMessage("OnCollisionEnter2D", new Collision2D { transform = scene.targets[1].transform });
 		Assert.Equal(scene.level.transform, center.transform.parent);
-		scene.Run(1.05f);
+		scene.Run(0.3f);
+		center.gameObject.SendMessage("OnCollisionEnter2D", new Collision2D { transform = scene.targets[0].transform });
+		scene.Run(0.75f);
 		Assert.Equal(5, Host.notes.FindAll(n => n == "Sound StickyBeep").Count);
 		Assert.Equal(3, scene.engine.streak);
 		Assert.False(scene.targets[0].activeSelf || scene.targets[1].activeSelf || scene.targets[2].activeSelf);

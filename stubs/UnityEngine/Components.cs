@@ -7,11 +7,11 @@ using System.Collections.Generic;
 namespace UnityEngine {
 
 	public class Collider2D : Behaviour {
+		public Vector2 offset;
 	}
 
 	public class CircleCollider2D : Collider2D {
 		public float radius = 0.5f;
-		public Vector2 center;
 	}
 
 	public class BoxCollider2D : Collider2D {
@@ -42,7 +42,7 @@ namespace UnityEngine {
 					Collider2D coll = c as Collider2D;
 					if (coll == null || !coll.enabled) continue;
 					CircleCollider2D circle = coll as CircleCollider2D;
-					Vector3 centre = g.transform.position + (circle ? circle.center : new Vector2());
+					Vector3 centre = g.transform.position + coll.offset;
 					float dx = centre.x - point.x, dy = centre.y - point.y, reach = radius + (circle ? circle.radius : 0);
 					if (dx * dx + dy * dy <= reach * reach) hits.Add(coll);
 				}

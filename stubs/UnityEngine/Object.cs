@@ -21,9 +21,6 @@ namespace UnityEngine {
 		public Transform transform { get { return gameObject.transform; } }
 		public string tag { get { return gameObject.tag; } }
 		public override string name { get { return gameObject.name; } set { gameObject.name = value; } }
-		public Renderer renderer { get { return GetComponent<Renderer>(); } }
-		public Rigidbody2D rigidbody2D { get { return GetComponent<Rigidbody2D>(); } }
-		public Collider2D collider2D { get { return GetComponent<Collider2D>(); } }
 
 		public T GetComponent<T> () where T : Component {
 			return gameObject.GetComponent<T>();
@@ -87,7 +84,6 @@ namespace UnityEngine {
 			get { return activeSelf && (transform.parent == null || transform.parent.gameObject.activeInHierarchy); }
 		}
 
-		public Renderer renderer { get { return GetComponent<Renderer>(); } }
 		public GameObject gameObject { get { return this; } }
 
 		public void SetActive (bool value) {
@@ -101,11 +97,6 @@ namespace UnityEngine {
 
 		public T AddComponent<T> () where T : Component, new() {
 			return (T)Add(new T());
-		}
-
-		// Unity 4 adds a script by its class name.
-		public Component AddComponent (string className) {
-			return Add((Component)System.Activator.CreateInstance(typeof(GameObject).Assembly.GetType(className)));
 		}
 
 		Component Add (Component c) {

@@ -15,7 +15,7 @@ namespace UnityEngine {
 	}
 
 	public static class Input {
-		static HashSet<string> held = new HashSet<string>(), down = new HashSet<string>(), up = new HashSet<string>();
+		static HashSet<string> down = new HashSet<string>(), up = new HashSet<string>();
 
 		public static bool GetButtonDown (string buttonName) {
 			return down.Contains(buttonName);
@@ -25,18 +25,16 @@ namespace UnityEngine {
 			return up.Contains(buttonName);
 		}
 
-		public static bool GetKey (KeyCode key) {
-			return held.Contains(key.ToString());
+		public static bool GetKeyDown (KeyCode key) {
+			return down.Contains(key.ToString());
 		}
 
 		// For the host: a key or button goes down, and is held until released.
 		public static void Press (string name) {
-			held.Add(name);
 			down.Add(name);
 		}
 
 		public static void Release (string name) {
-			held.Remove(name);
 			up.Add(name);
 		}
 
@@ -46,7 +44,6 @@ namespace UnityEngine {
 		}
 
 		internal static void Clear () {
-			held.Clear();
 			EndFrame();
 		}
 	}
