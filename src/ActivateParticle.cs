@@ -12,6 +12,6 @@ public class ActivateParticle : MonoBehaviour
 	/// </summary>
 	public void Activate()
 	{
-		base.gameObject.SetActive(true);
+		gameObject.SetActive(true);
 	}
 }

@@ -279,7 +279,7 @@ public class BallScript : MonoBehaviour {
 	}
 
 	public void ResetPosition() {
-		transform.parent = parent.transform;
+		transform.parent = parent;
 
 		// stickyDone is set only at the end of StickyBomb, so this is where sticky mode finally
 		// ends, one reset after the blast.
@@ -362,7 +362,7 @@ public class BallScript : MonoBehaviour {
 						}
 					}
 					rightParticle.transform.position = transform.position;
-					rightParticle.gameObject.SetActive(true);
+					rightParticle.SetActive(true);
 					rightParticle.GetComponent<ParticleSystem>().Play();
 					int j;
 					canSpeed = false;
@@ -428,7 +428,7 @@ public class BallScript : MonoBehaviour {
 					}
 
 					rightParticle.transform.position = transform.position;
-					rightParticle.gameObject.SetActive(true);
+					rightParticle.SetActive(true);
 					rightParticle.GetComponent<ParticleSystem>().Play();
 					canSpeed = false;
 					if (!ninja) {
@@ -453,7 +453,7 @@ public class BallScript : MonoBehaviour {
 				transform.GetChild(0).gameObject.SetActive(false);
 				GetComponent<Rigidbody2D>().velocity = Vector3.zero;
 				wrongParticle.transform.position = transform.position;
-				wrongParticle.gameObject.SetActive(true);
+				wrongParticle.SetActive(true);
 				wrongParticle.GetComponent<ParticleSystem>().Play();
 				if (PlayerPrefs.GetInt("SoundOff") == 0) {
 					NGUITools.PlaySound(wrongHole);
@@ -474,7 +474,7 @@ public class BallScript : MonoBehaviour {
 				ResetPosition();
 			} else if (coll.tag == "SpaceShip") {
 				rightParticle.transform.position = transform.position;
-				rightParticle.gameObject.SetActive(true);
+				rightParticle.SetActive(true);
 				rightParticle.GetComponent<ParticleSystem>().Play();
 				transform.GetChild(0).gameObject.SetActive(false);
 				GetComponent<Rigidbody2D>().velocity = Vector3.zero;
@@ -551,7 +551,7 @@ public class BallScript : MonoBehaviour {
 					NGUITools.PlaySound(explosiveSound);
 				}
 				explodeParticle.transform.position = transform.position;
-				explodeParticle.gameObject.SetActive(true);
+				explodeParticle.SetActive(true);
 				explodeParticle.GetComponent<ParticleSystem>().Play();
 				for (int i = 0; i < hits.Length; i++) {
 					if (hits[i].transform.tag == "Target") {
@@ -605,7 +605,7 @@ public class BallScript : MonoBehaviour {
 						}
 					}
 					rightParticle.transform.position = transform.position;
-					rightParticle.gameObject.SetActive(true);
+					rightParticle.SetActive(true);
 					rightParticle.GetComponent<ParticleSystem>().Play();
 					
 				}
@@ -728,7 +728,7 @@ public class BallScript : MonoBehaviour {
 						}
 					}
 					rightParticle.transform.position = transform.position;
-					rightParticle.gameObject.SetActive(true);
+					rightParticle.SetActive(true);
 					rightParticle.GetComponent<ParticleSystem>().Play();
 				} else {
 					gameEngine.GetComponent<GameEngine>().ResetStreak();
@@ -736,12 +736,12 @@ public class BallScript : MonoBehaviour {
 						NGUITools.PlaySound(wrongHole);
 					}
 					wrongParticle.transform.position = transform.position;
-					wrongParticle.gameObject.SetActive(true);
+					wrongParticle.SetActive(true);
 					wrongParticle.GetComponent<ParticleSystem>().Play();
 				}
 			} else {
 				explodeParticle.transform.position = transform.position;
-				explodeParticle.gameObject.SetActive(true);
+				explodeParticle.SetActive(true);
 				explodeParticle.GetComponent<ParticleSystem>().Play();
 				if (hitSomething) {
 					if (PlayerPrefs.GetInt("SoundOff") == 0) {
@@ -754,7 +754,7 @@ public class BallScript : MonoBehaviour {
 						}
 					}
 					rightParticle.transform.position = transform.position;
-					rightParticle.gameObject.SetActive(true);
+					rightParticle.SetActive(true);
 					rightParticle.GetComponent<ParticleSystem>().Play();
 				}
 			}
@@ -858,7 +858,7 @@ public class BallScript : MonoBehaviour {
 			}
 		}
 		explodeParticle.transform.position = transform.position;
-		explodeParticle.gameObject.SetActive(true);
+		explodeParticle.SetActive(true);
 		explodeParticle.GetComponent<ParticleSystem>().Play();
 
 		if (hitSomething) {
@@ -872,7 +872,7 @@ public class BallScript : MonoBehaviour {
 				}
 			}
 			rightParticle.transform.position = transform.position;
-			rightParticle.gameObject.SetActive(true);
+			rightParticle.SetActive(true);
 			rightParticle.GetComponent<ParticleSystem>().Play();
 		}
 

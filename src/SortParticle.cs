@@ -10,8 +10,8 @@ public class SortParticle : MonoBehaviour {
 		transform.GetComponent<Renderer>().sortingOrder = sortingOrder;
 		// Only direct children are covered; deeper descendants keep their own layer and order.
 		foreach (Transform child in transform) {
-			child.transform.GetComponent<Renderer>().sortingLayerName=sortingLayerName;
-			child.transform.GetComponent<Renderer>().sortingOrder=sortingOrder;
+			child.GetComponent<Renderer>().sortingLayerName=sortingLayerName;
+			child.GetComponent<Renderer>().sortingOrder=sortingOrder;
 		}
 
 		// This is applied only when a LineRenderer sits on this same object, so line effects draw
