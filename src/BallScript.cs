@@ -364,10 +364,9 @@ public class BallScript : MonoBehaviour {
 					rightParticle.transform.position = transform.position;
 					rightParticle.SetActive(true);
 					rightParticle.GetComponent<ParticleSystem>().Play();
-					int j;
 					canSpeed = false;
 
-					j = Random.Range(0,2);
+					int j = Random.Range(0,2);
 					if (j == 0) {
 						// Picks one of two pools at random and reuses its first inactive effect;
 						// if every one is active, no death effect is shown.
